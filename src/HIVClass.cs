@@ -62,7 +62,6 @@ namespace HighItemVizability
                 else
                 {
                     Debug.LogError("[HighItemViz] Soundbank fetching failed");
-                    Destroy(this);
                 }
             }
         }

@@ -6,8 +6,6 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-
-        public static void Destroy(Object obj) { }
     }
 
     public class Component : Object
