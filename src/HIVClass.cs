@@ -54,9 +54,9 @@ namespace HighItemVizability
                 // nothing to play.
                 if (manifestResourceStream != null)
                 {
-                    byte[] array = new byte[manifestResourceStream.Length];
-                    manifestResourceStream.Read(array, 0, array.Length);
-                    SoundAPI.SoundBanks.Add(array);
+                    byte[] soundBank = new byte[manifestResourceStream.Length];
+                    manifestResourceStream.Read(soundBank, 0, soundBank.Length);
+                    SoundAPI.SoundBanks.Add(soundBank);
                     Debug.LogError("[HighItemViz] Soundbank loaded!");
                 }
                 else
